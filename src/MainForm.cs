@@ -44,6 +44,7 @@ namespace GarlaVio
         private void MainForm_Load(object sender, EventArgs e)
         {
             _upgradeResultForm = new UpgradeResultForm();
+            tbIP.Text = System.Configuration.ConfigurationManager.AppSettings["IpAddress"];
             SetDevice();
             // The timer is created disarmed and started afterwards because the callback uses this
             // field. Starting it in the constructor could fire the callback before the field is
@@ -248,7 +249,9 @@ namespace GarlaVio
         {
             try
             {
-                Close();
+                // Posted, because a form does not close while the modal dialog that raised this
+                // event is still open (Mono ignores the request).
+                BeginInvoke(new MethodInvoker(Close));
             }
             catch (Exception)
             {

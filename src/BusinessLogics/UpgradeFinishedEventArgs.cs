@@ -1,0 +1,9 @@
+using System;
+
+namespace BusinessLogics
+{
+    public class UpgradeFinishedEventArgs : EventArgs
+    {
+        public bool IsFinishedSuccessfully { get; set; }
+    }
+}

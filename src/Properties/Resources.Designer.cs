@@ -1,0 +1,30 @@
+namespace GarlaVio.Properties
+{
+    /// <summary>
+    /// Strongly typed access to Resources.resx.
+    /// </summary>
+    internal class Resources
+    {
+        private static System.Resources.ResourceManager resourceMan;
+
+        internal static System.Resources.ResourceManager ResourceManager
+        {
+            get
+            {
+                if (resourceMan == null)
+                {
+                    resourceMan = new System.Resources.ResourceManager("GarlaVio.Properties.Resources", typeof(Resources).Assembly);
+                }
+                return resourceMan;
+            }
+        }
+
+        internal static System.Drawing.Bitmap tooltip1
+        {
+            get
+            {
+                return (System.Drawing.Bitmap)ResourceManager.GetObject("tooltip1");
+            }
+        }
+    }
+}
