@@ -31,13 +31,14 @@ namespace BusinessLogics
                 }
             }
 
-            // The sum modulo 36^3, as three base-36 digits, most significant first.
-            sum %= Alphabet.Length * Alphabet.Length * Alphabet.Length;
-            for (int power = CheckLength - 1; power >= 0; power--)
+            // The sum modulo 36^3: its lowest three base-36 digits, most significant first.
+            char[] check = new char[CheckLength];
+            for (int i = CheckLength - 1; i >= 0; i--)
             {
-                key.Append(Alphabet[sum / (int)Math.Pow(Alphabet.Length, power) % Alphabet.Length]);
+                check[i] = Alphabet[sum % Alphabet.Length];
+                sum /= Alphabet.Length;
             }
-            return key.ToString();
+            return key.Append(check).ToString();
         }
     }
 }
