@@ -79,16 +79,28 @@ namespace GarlaVio
             // known.
             UpdateStatus(null);
             string ipAddress;
+            Device device;
+            DeviceManager deviceManager;
             lock (_deviceUpdateLockObject)
             {
-                // Snapshot of the address, used to tell whether btnSetIp replaced the device while
-                // Login was running.
+                // Snapshot of the device, its manager and its address; the address tells whether
+                // btnSetIp replaced the device while Login was running.
                 ipAddress = _device.IpAddress;
+                device = _device;
+                deviceManager = _deviceManager;
             }
 
             try
             {
-                _deviceManager.Login(_device);
+                deviceManager.Login(device);
+                lock (_deviceUpdateLockObject)
+                {
+                    // The address changed, so this success belongs to the old device.
+                    if (ipAddress != _device.IpAddress)
+                    {
+                        return;
+                    }
+                }
                 UpdateStatus(true);
             }
             catch (Exception)
@@ -371,7 +383,7 @@ namespace GarlaVio
         private void btnSetIp_Click(object sender, EventArgs e)
         {
             // Each of the four octets must be between 0 and 255.
-            string ipAddressExpression = @"\b(25[0-5]|2[0-4][0-9]|[01]?[0-9][0-9]?)\.(25[0-5]|2[0-4][0-9]|[01]?[0-9][0-9]?)\.(25[0-5]|2[0-4][0-9]|[01]?[0-9][0-9]?)\.(25[0-5]|2[0-4][0-9]|[01]?[0-9][0-9]?)\b";
+            string ipAddressExpression = @"^(25[0-5]|2[0-4][0-9]|[01]?[0-9][0-9]?)\.(25[0-5]|2[0-4][0-9]|[01]?[0-9][0-9]?)\.(25[0-5]|2[0-4][0-9]|[01]?[0-9][0-9]?)\.(25[0-5]|2[0-4][0-9]|[01]?[0-9][0-9]?)$";
 
             // проверка введенного текста в textbox на корректность IP-адреса
             if (!System.Text.RegularExpressions.Regex.IsMatch(tbIP.Text, ipAddressExpression))

@@ -2,7 +2,10 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -168,15 +171,18 @@ namespace GarlaVio.Tests
             using (CameraServer camera = new CameraServer())
             {
                 MainForm form = OpenConnected();
-                bool warned = false;
-                WhenShown(f => f.Text == "Ошибка", box =>
+                foreach (string badAddress in new[] { "300.1.1.1", "127.0.0.1:8000" })
                 {
-                    warned = true;
-                    box.Close();
-                });
-                Find<TextBox>(form, "tbIP").Text = "300.1.1.1";
-                Find<Button>(form, "btnSetIp").PerformClick();
-                Assert.True(warned);
+                    bool warned = false;
+                    WhenShown(f => f.Text == "Ошибка", box =>
+                    {
+                        warned = true;
+                        box.Close();
+                    });
+                    Find<TextBox>(form, "tbIP").Text = badAddress;
+                    Find<Button>(form, "btnSetIp").PerformClick();
+                    Assert.True(warned);
+                }
 
                 camera.Commands.Clear();
                 Find<TextBox>(form, "tbIP").Text = "127.0.0.1";
@@ -185,6 +191,67 @@ namespace GarlaVio.Tests
                 Assert.Equal(new[] { "GET /cgi-bin/logout.cgi", "GET /cgi-bin/login.cgi" }, camera.Commands);
                 Assert.True(camera.LoggedIn);
                 form.Close();
+            }
+        }
+
+        [Fact]
+        public void OldLoginEndingAfterSetIpKeepsNewAddressStatus()
+        {
+            // a camera that holds the first request, the login at start, and refuses every later one
+            TcpListener camera = new TcpListener(IPAddress.Loopback, 8000);
+            TcpClient heldLogin = null;
+            Action<TcpClient, string> answer = (client, status) =>
+            {
+                byte[] response = Encoding.ASCII.GetBytes("HTTP/1.1 " + status + "\r\nContent-Length: 0\r\nConnection: close\r\n\r\n");
+                client.GetStream().Write(response, 0, response.Length);
+                client.Close();
+            };
+            camera.Start();
+            new Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                    {
+                        TcpClient client = camera.AcceptTcpClient();
+                        StreamReader reader = new StreamReader(client.GetStream());
+                        while (!string.IsNullOrEmpty(reader.ReadLine()))
+                        {
+                        }
+                        if (heldLogin == null)
+                        {
+                            heldLogin = client;
+                        }
+                        else
+                        {
+                            answer(client, "401 Unauthorized");
+                        }
+                    }
+                }
+                catch (Exception)
+                {
+                }
+            }) { IsBackground = true }.Start();
+            try
+            {
+                MainForm form = new MainForm();
+                form.Show();
+                PumpUntil(() => heldLogin != null);
+                // the same camera written another way, so the address differs
+                Find<TextBox>(form, "tbIP").Text = "127.000.000.001";
+                Find<Button>(form, "btnSetIp").PerformClick();
+                PumpUntil(() => Find<Label>(form, "lblStatus").Text == "Не подключена");
+
+                answer(heldLogin, "200 OK");
+                DateTime until = DateTime.Now.AddSeconds(1);
+                PumpUntil(() => DateTime.Now > until);
+                Assert.Equal("Не подключена", Find<Label>(form, "lblStatus").Text);
+                Assert.False(Find<Button>(form, "btnStartUpgrade").Enabled);
+                form.Close();
+            }
+            finally
+            {
+                camera.Stop();
             }
         }
 
