@@ -201,8 +201,8 @@ namespace GarlaVio
 
             // Removing before adding keeps a single subscription across repeated calls. Removing a
             // handler that is not attached does nothing.
-            _deviceManager.UpgradePropgressChanged -= DeviceManagerOnUpgradePropgressChanged;
-            _deviceManager.UpgradePropgressChanged += DeviceManagerOnUpgradePropgressChanged;
+            _deviceManager.UpgradeProgressChanged -= DeviceManagerOnUpgradeProgressChanged;
+            _deviceManager.UpgradeProgressChanged += DeviceManagerOnUpgradeProgressChanged;
             _deviceManager.UpgradeFinished -= DeviceManagerOnUpgradeFinished;
             _deviceManager.UpgradeFinished += DeviceManagerOnUpgradeFinished;
         }
@@ -211,7 +211,7 @@ namespace GarlaVio
         private void CompleteUpgrade()
         {
             _isUpgradeInProgress = false;
-            _deviceManager.UpgradePropgressChanged -= DeviceManagerOnUpgradePropgressChanged;
+            _deviceManager.UpgradeProgressChanged -= DeviceManagerOnUpgradeProgressChanged;
             _deviceManager.UpgradeFinished -= DeviceManagerOnUpgradeFinished;
 
             // Closing the result dialog closes the main form.
@@ -271,7 +271,7 @@ namespace GarlaVio
         }
 
         // обработчик изменения статуса прогресса прошивки процесса прошивки
-        private void DeviceManagerOnUpgradePropgressChanged(
+        private void DeviceManagerOnUpgradeProgressChanged(
             object sender, UpgradeProgressChangedEventArgs upgradeProgressChangedEventArgs)
         {
             this.Invoke(new MethodInvoker(() =>

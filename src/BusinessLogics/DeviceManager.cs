@@ -14,7 +14,7 @@ namespace BusinessLogics
         private const string FirmwareFileName = "firmware.bin";
         private const int UpgradeStateInterval = 500;
 
-        public event EventHandler<UpgradeProgressChangedEventArgs> UpgradePropgressChanged;
+        public event EventHandler<UpgradeProgressChangedEventArgs> UpgradeProgressChanged;
         public event EventHandler<UpgradeFinishedEventArgs> UpgradeFinished;
 
         public void Login(Device device)
@@ -71,7 +71,7 @@ namespace BusinessLogics
                     if (state != progress)
                     {
                         progress = state;
-                        EventHandler<UpgradeProgressChangedEventArgs> progressChanged = UpgradePropgressChanged;
+                        EventHandler<UpgradeProgressChangedEventArgs> progressChanged = UpgradeProgressChanged;
                         if (progressChanged != null)
                         {
                             progressChanged(this, new UpgradeProgressChangedEventArgs { Progress = progress });
