@@ -50,7 +50,7 @@ namespace GarlaVio
             // field. Starting it in the constructor could fire the callback before the field is
             // assigned.
             _authorizationTimeoutTimer =
-                new System.Threading.Timer(AutorizationTimerCallback, null, Timeout.Infinite, Timeout.Infinite);
+                new System.Threading.Timer(AuthorizationTimerCallback, null, Timeout.Infinite, Timeout.Infinite);
             _authorizationTimeoutTimer.Change(0, Timeout.Infinite);
         }
 
@@ -70,7 +70,7 @@ namespace GarlaVio
         }
 
         // обработчик таймера авторизации камеры
-        private void AutorizationTimerCallback(object state)
+        private void AuthorizationTimerCallback(object state)
         {
             // Disarm first so no further attempt is pending while Login runs.
             _authorizationTimeoutTimer.Change(Timeout.Infinite, Timeout.Infinite);
