@@ -295,11 +295,11 @@ namespace GarlaVio
                     // failure marks the result false and appends its message.
                     _deviceManager.RestoreConfig(_device);
                 }
-                catch (Exception exText)
+                catch (Exception exception)
                 {
                     _upgradeResult = false;
 
-                    _upgradeMessage += exText.Message + System.Environment.NewLine;
+                    _upgradeMessage += exception.Message + System.Environment.NewLine;
                 }
 
                 // включаем устройству режим Telnet и записываем в него ключи камеры
@@ -322,11 +322,11 @@ namespace GarlaVio
                         telnetClient.WriteKeysToDevice(_device, key1, key2);
                     }
                 }
-                catch (Exception exText)
+                catch (Exception exception)
                 {
                     _upgradeResult = false;
 
-                    _upgradeMessage += exText.Message + System.Environment.NewLine;
+                    _upgradeMessage += exception.Message + System.Environment.NewLine;
                 }
                 finally
                 {
@@ -350,11 +350,11 @@ namespace GarlaVio
                     // An unchecked box is sent as well, so DHCP is set either way.
                     _deviceManager.SetDhcp(_device, cbDhcp.Checked);
                 }
-                catch (Exception exceptionText)
+                catch (Exception exception)
                 {
                     _upgradeResult = false;
 
-                    _upgradeMessage += exceptionText.Message + System.Environment.NewLine;
+                    _upgradeMessage += exception.Message + System.Environment.NewLine;
                 }
                 
                 // перегружаем камеру, чтобы она применила конфигурацию
@@ -363,11 +363,11 @@ namespace GarlaVio
                     _deviceManager.RestoreConfig(_device);
                     _deviceManager.Reboot(_device);
                 }
-                catch (Exception exText)
+                catch (Exception exception)
                 {
                     _upgradeResult = false;
 
-                    _upgradeMessage += exText.Message + System.Environment.NewLine;
+                    _upgradeMessage += exception.Message + System.Environment.NewLine;
                 }
 
                 // True only if no step above set it to false.
@@ -423,10 +423,10 @@ namespace GarlaVio
                 telnetClient.ReadKeysToDevice(_device);
                 Console.WriteLine(_device.Key1 + " - " + _device.Key2 );
             }
-            catch (Exception exText)
+            catch (Exception exception)
             {
                 _upgradeResult = false;
-                _upgradeMessage += exText.Message + System.Environment.NewLine;
+                _upgradeMessage += exception.Message + System.Environment.NewLine;
             }
         }
     }
